@@ -2062,6 +2062,13 @@ namespace LANNOLOR.Chart.TOC.GUI
             }
         }
 
+        private void TreeListStyles_CustomDrawNodeCell(object sender, CustomDrawNodeCellEventArgs e)
+        {
+            // Nodes hidden as in CustomDrawNodeButton draw no cell either.
+            e.Handled = (e.Node.Level == 0 && radioGroupRepresentation.SelectedIndex == 1 && e.Node.TreeList.Nodes.Count == 1)
+                || (e.Node.Level == 1 && string.IsNullOrEmpty(e.Node.GetValue(0)?.ToString()));
+        }
+
         private void TreeListStyles_CustomDrawNodeCheckBox(object sender, CustomDrawNodeCheckBoxEventArgs e)
         {
             // don't show check box for root node for single item in target in target mode
