@@ -35,6 +35,11 @@ namespace LANNOLOR.Chart.TOC.Example
         {
             get { return this.Symbols; }
         }
+
+        public override string ToString()
+        {
+            return this.SymbologyType.ToString();
+        }
     }
 
     /// <summary>
@@ -51,11 +56,12 @@ namespace LANNOLOR.Chart.TOC.Example
 
             var toc = new TableOfContent { Dock = DockStyle.Fill, AllowMultipleTargets = true, ConfirmDelete = true };
             var grid = new StyleSettingsControl { Dock = DockStyle.Fill, AllowMultipleTargets = true };
-            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 380 };
+            var split = new SplitContainer { Dock = DockStyle.Fill };
             split.Panel1.Controls.Add(toc);
             split.Panel2.Controls.Add(grid);
             var form = new Form { Text = "LANNOLOR.Chart.TOC example", ClientSize = new Size(1200, 700) };
             form.Controls.Add(split);
+            form.Load += (s, e) => split.SplitterDistance = 400;
 
             toc.OnAppearanceChanged += (s, e) => Log("TableOfContent.OnAppearanceChanged", e.Trigger, s);
             toc.OnAddItem += (s, e) =>

@@ -1911,8 +1911,10 @@ namespace LANNOLOR.Chart.TOC.GUI
                     else if (dropNode.Tag == null) // on group
                     {
 
-                        // Dropping on a group node adopts the group's name as TocGroupName.
+                        // Dropping on a group node adopts the group's name as TocGroupName and its
+                        // target.
                         dragStyle.TocGroupName = Convert.ToString(dropNode[0]);
+                        dragStyle.Target = dropNode.RootNode.GetDisplayText(0);
 
                         // update table of content control
                         this._OnAppearanceChanged(dragStyle, Trigger.TocGroupName);
@@ -2003,7 +2005,8 @@ namespace LANNOLOR.Chart.TOC.GUI
                 }
             }
 
-            e.Effect = DragDropEffects.All;
+            // Node drags are moves in target mode only; outside it they are refused.
+            e.Effect = e.Data.GetDataPresent(typeof(TreeListNode)) ? DragDropEffects.None : DragDropEffects.All;
         }
 
         private static DragDropEffects GetDragDropEffect(TreeList treeList, TreeListNode dragNode)
@@ -2410,7 +2413,7 @@ namespace LANNOLOR.Chart.TOC.GUI
             }
 
             treeListStyles.Location = new Point(-offset, treeListStyles.Location.Y);
-            treeListStyles.Width += offset;
+            treeListStyles.Width = treeListStyles.Parent.ClientSize.Width + offset;
         }
 
         private void AddStyleNode(IStyleAppearance style)

@@ -19,7 +19,6 @@ namespace DevExpress.XtraEditors.Controls
     /// <summary>Kind of an editor button.</summary>
     public enum ButtonPredefines
     {
-        Ellipsis,
         Glyph
     }
 
@@ -27,16 +26,12 @@ namespace DevExpress.XtraEditors.Controls
     public enum TextEditStyles
     {
         Standard,
-        DisableTextEditor,
-        HideTextEditor
+        DisableTextEditor
     }
 
-    /// <summary>How a picture editor fits its image.</summary>
+    /// <summary>How a picture editor fits its image; Squeeze shrinks large images only.</summary>
     public enum PictureSizeMode
     {
-        Clip,
-        Stretch,
-        Zoom,
         Squeeze
     }
 
@@ -45,10 +40,7 @@ namespace DevExpress.XtraEditors.Controls
     {
         public EditorButton(ButtonPredefines kind)
         {
-            this.Kind = kind;
         }
-
-        public ButtonPredefines Kind { get; private set; }
 
         public string Caption { get; set; }
     }
@@ -148,7 +140,7 @@ namespace DevExpress.XtraEditors.Repository
     {
         public override Control CreateEditor(object value, Action<object> commit)
         {
-            var box = new TextBox { Multiline = true, WordWrap = true, Text = Convert.ToString(value) };
+            var box = new TextBox { Multiline = true, AcceptsReturn = true, Text = Convert.ToString(value) };
             this.CommitText(box, commit);
             return box;
         }
@@ -270,10 +262,10 @@ namespace DevExpress.XtraEditors.Repository
             }
 
             Size size = image.Size;
-            if (this.SizeMode != PictureSizeMode.Clip && (size.Width > bounds.Width || size.Height > bounds.Height || this.SizeMode != PictureSizeMode.Squeeze))
+            if (size.Width > bounds.Width || size.Height > bounds.Height)
             {
                 float scale = Math.Min((float)bounds.Width / size.Width, (float)bounds.Height / size.Height);
-                size = this.SizeMode == PictureSizeMode.Stretch ? bounds.Size : new Size((int)(size.Width * scale), (int)(size.Height * scale));
+                size = new Size((int)(size.Width * scale), (int)(size.Height * scale));
             }
 
             int x = this.PictureAlignment == ContentAlignment.MiddleLeft ? bounds.X : bounds.X + (bounds.Width - size.Width) / 2;
