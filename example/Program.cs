@@ -63,21 +63,29 @@ namespace LANNOLOR.Chart.TOC.Example
             form.Controls.Add(split);
             form.Load += (s, e) => split.SplitterDistance = 400;
 
-            toc.OnAppearanceChanged += (s, e) => Log("TableOfContent.OnAppearanceChanged", e.Trigger, s);
+            toc.OnAppearanceChanged += (s, e) =>
+            {
+                Log("TableOfContent.OnAppearanceChanged", e.Trigger, s);
+                grid.StyleAppeareanceList = toc.StyleAppeareanceList;
+            };
             toc.OnAddItem += (s, e) =>
             {
                 Log("TableOfContent.OnAddItem", null, s);
                 var item = new StyleAppearance { Name = "new", Title = "New item", TocSource = "/data/new.csv", Visible = true };
                 toc.AddStyleAppearance(item);
-                styles.Add(item);
-                grid.StyleAppeareanceList = styles;
+                grid.StyleAppeareanceList = toc.StyleAppeareanceList;
             };
             toc.OnCurrentItemChanged += (s, e) => Log("TableOfContent.OnCurrentItemChanged", null, s);
             toc.OnCurrentItemGroupChanged += (s, e) => Log("TableOfContent.OnCurrentItemGroupChanged", e.Grouping, s);
             toc.OnStyleRemoved += (s, e) => Log("TableOfContent.OnStyleRemoved", null, s);
             toc.OnSequenceChanged += (s, e) => Log("TableOfContent.OnSequenceChanged", null, s);
             toc.OnDroppedObject += (s, e) => Log("TableOfContent.OnDroppedObject", null, s);
-            grid.OnAppearanceChanged += (s, e) => Log("StyleSettingsControl.OnAppearanceChanged", e.Trigger, s);
+            grid.OnAppearanceChanged += (s, e) =>
+            {
+                // Raised before the grid stores the value, so the legend is rebuilt afterwards.
+                Log("StyleSettingsControl.OnAppearanceChanged", e.Trigger, s);
+                form.BeginInvoke((Action)toc.UpdateContent);
+            };
 
             toc.StyleAppeareanceList = styles;
             grid.StyleAppeareanceList = styles;

@@ -3,6 +3,7 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology
 {
     using System;
     using System.ComponentModel;
+    using System.Drawing;
     using System.Windows.Forms;
 
     /// <summary>Edits a symbology in a property grid; Apply raises ApplyButtonClick.</summary>
@@ -20,6 +21,9 @@ namespace LANNOLOR.MapSuite.UserControls.Symbology
             this.applyButton.Click += (s, e) => this.ApplyButtonClick?.Invoke(this, EventArgs.Empty);
             this.Controls.AddRange(new Control[] { this.propertyGrid, this.label, this.applyButton });
         }
+
+        /// <summary>Gets or sets the scroll size; the view always fits its own size instead.</summary>
+        public new Size AutoScrollMinSize { get; set; }
 
         /// <summary>Occurs when the user clicks Apply.</summary>
         public event EventHandler ApplyButtonClick;
