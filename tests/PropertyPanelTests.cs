@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraVerticalGrid;
@@ -15,11 +14,6 @@ namespace LANNOLOR.Chart.TOC.Tests
     /// </summary>
     public class PropertyPanelTests
     {
-        private static T Find<T>(Control parent) where T : Control
-        {
-            return parent.Controls.OfType<T>().FirstOrDefault() ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(c => c != null);
-        }
-
         [Fact]
         public void PanelEdit_UpdatesItemNodeSampleAndRaisesTrigger()
         {
@@ -38,11 +32,11 @@ namespace LANNOLOR.Chart.TOC.Tests
                 var triggers = new List<Trigger>();
                 toc.OnAppearanceChanged += (s, e) => triggers.Add(e.Trigger);
 
-                var tree = Find<TreeList>(toc);
+                var tree = TableOfContentTests.Find<TreeList>(toc);
                 toc.SetCurrent(item);
                 ((ToolStripMenuItem)tree.ContextMenuStrip.Items.Find("tsmiShowEditPanel", true)[0]).PerformClick();
                 Application.DoEvents();
-                var grid = Find<PropertyGridControl>(toc);
+                var grid = TableOfContentTests.Find<PropertyGridControl>(toc);
                 Assert.True(grid.Visible);
                 Assert.Same(item, grid.SelectedObject);
 

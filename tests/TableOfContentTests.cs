@@ -250,7 +250,7 @@ namespace LANNOLOR.Chart.TOC.Tests
             return new StyleAppearance { Name = name, Title = name, TocSource = source, TocGroupName = group, DrawingIndex = drawingIndex, Visible = true };
         }
 
-        private static T Find<T>(Control parent) where T : Control
+        internal static T Find<T>(Control parent) where T : Control
         {
             return parent.Controls.OfType<T>().FirstOrDefault() ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(c => c != null);
         }

@@ -502,29 +502,23 @@ namespace DevExpress.XtraTreeList
         public bool CanCollapse { get; set; }
     }
 
-    /// <summary>Before focus moves from OldNode to Node; CanFocus false keeps it where it is.</summary>
+    /// <summary>Before focus moves to Node; CanFocus false keeps it where it is.</summary>
     public class BeforeFocusNodeEventArgs : NodeEventArgs
     {
-        public BeforeFocusNodeEventArgs(TreeListNode oldNode, TreeListNode node) : base(node)
+        public BeforeFocusNodeEventArgs(TreeListNode node) : base(node)
         {
-            this.OldNode = oldNode;
             this.CanFocus = true;
         }
-
-        public TreeListNode OldNode { get; private set; }
 
         public bool CanFocus { get; set; }
     }
 
-    /// <summary>After focus moved from OldNode to Node.</summary>
+    /// <summary>After focus moved to Node.</summary>
     public class FocusedNodeChangedEventArgs : NodeEventArgs
     {
-        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node)
+        public FocusedNodeChangedEventArgs(TreeListNode node) : base(node)
         {
-            this.OldNode = oldNode;
         }
-
-        public TreeListNode OldNode { get; private set; }
     }
 
     /// <summary>Asks a node's row height; 0 hides the row (its children still show).</summary>
@@ -545,7 +539,6 @@ namespace DevExpress.XtraTreeList
         {
             this.Node1 = node1;
             this.Node2 = node2;
-            this.Column = column;
             this.NodeValue1 = node1.GetValue(column.AbsoluteIndex);
             this.NodeValue2 = node2.GetValue(column.AbsoluteIndex);
         }
@@ -553,8 +546,6 @@ namespace DevExpress.XtraTreeList
         public TreeListNode Node1 { get; private set; }
 
         public TreeListNode Node2 { get; private set; }
-
-        public TreeListColumn Column { get; private set; }
 
         public object NodeValue1 { get; private set; }
 
@@ -566,13 +557,10 @@ namespace DevExpress.XtraTreeList
     /// <summary>Lets a handler replace the value shown in a cell.</summary>
     public class GetNodeDisplayValueEventArgs : NodeEventArgs
     {
-        public GetNodeDisplayValueEventArgs(TreeListNode node, TreeListColumn column, object value) : base(node)
+        public GetNodeDisplayValueEventArgs(TreeListNode node, object value) : base(node)
         {
-            this.Column = column;
             this.Value = value;
         }
-
-        public TreeListColumn Column { get; private set; }
 
         public object Value { get; set; }
     }
@@ -593,13 +581,10 @@ namespace DevExpress.XtraTreeList
     /// <summary>Before a part of a node is painted; Handled true means the default painting is skipped.</summary>
     public class CustomDrawNodeEventArgs : NodeEventArgs
     {
-        public CustomDrawNodeEventArgs(TreeListNode node, Graphics graphics, Rectangle bounds) : base(node)
+        public CustomDrawNodeEventArgs(TreeListNode node, Rectangle bounds) : base(node)
         {
-            this.Graphics = graphics;
             this.Bounds = bounds;
         }
-
-        public Graphics Graphics { get; private set; }
 
         public Rectangle Bounds { get; private set; }
 
@@ -609,46 +594,30 @@ namespace DevExpress.XtraTreeList
     /// <summary>Before a node's expand button is painted; Handled hides it (and it takes no clicks).</summary>
     public class CustomDrawNodeButtonEventArgs : CustomDrawNodeEventArgs
     {
-        public CustomDrawNodeButtonEventArgs(TreeListNode node, Graphics graphics, Rectangle bounds) : base(node, graphics, bounds)
+        public CustomDrawNodeButtonEventArgs(TreeListNode node, Rectangle bounds) : base(node, bounds)
         {
-        }
-
-        public bool Expanded
-        {
-            get { return this.Node.Expanded; }
         }
     }
 
     /// <summary>Before a node's check box is painted; Handled hides it (and it takes no clicks).</summary>
     public class CustomDrawNodeCheckBoxEventArgs : CustomDrawNodeEventArgs
     {
-        public CustomDrawNodeCheckBoxEventArgs(TreeListNode node, Graphics graphics, Rectangle bounds) : base(node, graphics, bounds)
+        public CustomDrawNodeCheckBoxEventArgs(TreeListNode node, Rectangle bounds) : base(node, bounds)
         {
-        }
-
-        public CheckState CheckState
-        {
-            get { return this.Node.CheckState; }
         }
     }
 
-    /// <summary>Before a cell is painted: its value, text (changeable) and appearance.</summary>
+    /// <summary>Before a cell is painted: its text (changeable) and appearance.</summary>
     public class CustomDrawNodeCellEventArgs : CustomDrawNodeEventArgs
     {
-        public CustomDrawNodeCellEventArgs(TreeListNode node, TreeListColumn column, Graphics graphics, Rectangle bounds, AppearanceObject appearance, object cellValue, string cellText)
-            : base(node, graphics, bounds)
+        public CustomDrawNodeCellEventArgs(TreeListNode node, Rectangle bounds, AppearanceObject appearance, string cellText)
+            : base(node, bounds)
         {
-            this.Column = column;
             this.Appearance = appearance;
-            this.CellValue = cellValue;
             this.CellText = cellText;
         }
 
-        public TreeListColumn Column { get; private set; }
-
         public AppearanceObject Appearance { get; private set; }
-
-        public object CellValue { get; private set; }
 
         public string CellText { get; set; }
     }

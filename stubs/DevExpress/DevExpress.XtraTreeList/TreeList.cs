@@ -110,7 +110,7 @@ namespace DevExpress.XtraTreeList
                     return;
                 }
 
-                var before = new BeforeFocusNodeEventArgs(_focusedNode, value);
+                var before = new BeforeFocusNodeEventArgs(value);
                 if (this.BeforeFocusNode != null)
                 {
                     this.BeforeFocusNode(this, before);
@@ -121,7 +121,6 @@ namespace DevExpress.XtraTreeList
                     return;
                 }
 
-                TreeListNode oldNode = _focusedNode;
                 _focusedNode = value;
                 if (value != null)
                 {
@@ -137,7 +136,7 @@ namespace DevExpress.XtraTreeList
                 this.Invalidate();
                 if (this.FocusedNodeChanged != null)
                 {
-                    this.FocusedNodeChanged(this, new FocusedNodeChangedEventArgs(oldNode, value));
+                    this.FocusedNodeChanged(this, new FocusedNodeChangedEventArgs(value));
                 }
             }
         }
@@ -261,7 +260,7 @@ namespace DevExpress.XtraTreeList
         internal string GetDisplayText(TreeListNode node, int columnIndex)
         {
             TreeListColumn column = columnIndex < this.Columns.Count ? this.Columns[columnIndex] : null;
-            object value = this.GetDisplayValue(node, column, node.GetValue(columnIndex));
+            object value = this.GetDisplayValue(node, node.GetValue(columnIndex));
             return column != null && column.ColumnEdit != null ? column.ColumnEdit.GetDisplayText(value) : Convert.ToString(value);
         }
 
@@ -573,9 +572,9 @@ namespace DevExpress.XtraTreeList
             return images == null || node.StateImageIndex < 0 ? null : images.Images[node.StateImageIndex];
         }
 
-        private object GetDisplayValue(TreeListNode node, TreeListColumn column, object value)
+        private object GetDisplayValue(TreeListNode node, object value)
         {
-            var e = new GetNodeDisplayValueEventArgs(node, column, value);
+            var e = new GetNodeDisplayValueEventArgs(node, value);
             if (this.GetNodeDisplayValue != null)
             {
                 this.GetNodeDisplayValue(this, e);
@@ -596,7 +595,7 @@ namespace DevExpress.XtraTreeList
             int[] x = this.Parts(node);
             if (node.HasChildren)
             {
-                var e = new CustomDrawNodeButtonEventArgs(node, g, new Rectangle(x[0], row.Y, this.TreeLevelWidth, row.Height));
+                var e = new CustomDrawNodeButtonEventArgs(node, new Rectangle(x[0], row.Y, this.TreeLevelWidth, row.Height));
                 this.CustomDrawNodeButton?.Invoke(this, e);
                 node.HideButton = e.Handled;
                 if (!e.Handled)
@@ -607,7 +606,7 @@ namespace DevExpress.XtraTreeList
 
             if (this.OptionsView.ShowCheckBoxes)
             {
-                var e = new CustomDrawNodeCheckBoxEventArgs(node, g, new Rectangle(x[1] + 2, row.Y + (row.Height - 13) / 2, 13, 13));
+                var e = new CustomDrawNodeCheckBoxEventArgs(node, new Rectangle(x[1] + 2, row.Y + (row.Height - 13) / 2, 13, 13));
                 this.CustomDrawNodeCheckBox?.Invoke(this, e);
                 node.HideCheckBox = e.Handled;
                 if (!e.Handled)
@@ -633,9 +632,9 @@ namespace DevExpress.XtraTreeList
 
             foreach (var cell in this.Cells(x[3], row))
             {
-                object value = this.GetDisplayValue(node, cell.Column, node.GetValue(cell.Column.AbsoluteIndex));
+                object value = this.GetDisplayValue(node, node.GetValue(cell.Column.AbsoluteIndex));
                 RepositoryItem edit = cell.Column.ColumnEdit ?? new RepositoryItem();
-                var e = new CustomDrawNodeCellEventArgs(node, cell.Column, g, cell.Bounds, cell.Column.AppearanceCell, value, edit.GetDisplayText(value));
+                var e = new CustomDrawNodeCellEventArgs(node, cell.Bounds, cell.Column.AppearanceCell, edit.GetDisplayText(value));
                 this.CustomDrawNodeCell?.Invoke(this, e);
                 if (!e.Handled)
                 {
