@@ -82,7 +82,7 @@ namespace LANNOLOR.Chart.TOC.Example
             toc.OnDroppedObject += (s, e) => Log("TableOfContent.OnDroppedObject", null, s);
             grid.OnAppearanceChanged += (s, e) =>
             {
-                // Raised before the grid stores the value, so the legend is rebuilt afterwards.
+                // Raised after the grid stores the value; the legend is rebuilt once the edit has closed.
                 Log("StyleSettingsControl.OnAppearanceChanged", e.Trigger, s);
                 form.BeginInvoke((Action)toc.UpdateContent);
             };

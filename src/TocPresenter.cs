@@ -52,9 +52,10 @@ namespace LANNOLOR.Chart.TOC
             // Pixels of a new Bitmap start fully transparent, so the fill below leaves them
             // unchanged.
             var image = new Bitmap(width, height);
-            var graphic = Graphics.FromImage(image);
+            using var graphic = Graphics.FromImage(image);
+            using var brush = new SolidBrush(Color.Transparent);
             graphic.SmoothingMode = SmoothingMode.AntiAlias;
-            graphic.FillRectangle(new SolidBrush(Color.Transparent), 0, 0, image.Width, image.Height);
+            graphic.FillRectangle(brush, 0, 0, image.Width, image.Height);
             return image;
         }
 
@@ -70,7 +71,7 @@ namespace LANNOLOR.Chart.TOC
             // A null style or an unhandled shape type falls through to the orange-red "?" image at
             // the end.
             var image = new Bitmap(width, height);
-            var graphic = Graphics.FromImage(image);
+            using var graphic = Graphics.FromImage(image);
             graphic.SmoothingMode = SmoothingMode.HighQuality;
             if (style != null)
             {
@@ -79,6 +80,7 @@ namespace LANNOLOR.Chart.TOC
                     case ShapeType.Line:
                         var pen = new Pen(style.LineColor, style.Width) { DashStyle = style.DashStyle };
                         graphic.DrawLine(pen, new Point(0, height / 2), new Point(width, height / 2));
+                        pen.Dispose();
                         if (style.ShowMarker)
                         {
                             // Passes LineColor as the line color of DrawPoint, so
@@ -97,18 +99,21 @@ namespace LANNOLOR.Chart.TOC
                         var width1 = style.Width;
                         var pen1 = new Pen(style.LineColor, width1) { DashStyle = style.DashStyle };
                         graphic.DrawRectangle(pen1, width1 / 2, width1 / 2, image.Width - width1, image.Height - width1);
+                        solidBrush.Dispose();
+                        pen1.Dispose();
                         return image;
                     case ShapeType.Raster:
                         var brush = new LinearGradientBrush(new Rectangle(0, 0, image.Width, image.Height), Color.LimeGreen, Color.RoyalBlue, LinearGradientMode.Vertical);
                         graphic.FillRectangle(brush, 0, 0, image.Width, image.Height);
+                        brush.Dispose();
                         // The text position is fixed, so the letter is centred only near the
                         // default 25 by 20 size.
-                        graphic.DrawString("R", Control.DefaultFont, new SolidBrush(Color.White), new PointF(8, 3));
+                        graphic.DrawString("R", Control.DefaultFont, Brushes.White, new PointF(8, 3));
                         return image;
                 }
             }
             graphic.FillRectangle(Brushes.OrangeRed, 0, 0, image.Width, image.Height);
-            graphic.DrawString("?", Control.DefaultFont, new SolidBrush(Color.White), new PointF(8, 3));
+            graphic.DrawString("?", Control.DefaultFont, Brushes.White, new PointF(8, 3));
             return image;
         }
 
@@ -199,6 +204,9 @@ namespace LANNOLOR.Chart.TOC
                     image.DrawPolygon(myPen, points6);
                     break;
             }
+
+            mySolidBrush.Dispose();
+            myPen.Dispose();
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace LANNOLOR.Chart.TOC.Tests
         {
             _form.Controls.Add(_control);
             _control.StyleAppeareanceList = new List<IStyleAppearance> { _road, _well, _zones };
-            _control.OnAppearanceChanged += (s, e) => _events.Add(e.Trigger + " " + ((IStyleAppearance)s).Title);
+            _control.OnAppearanceChanged += (s, e) => _events.Add(e.Trigger + " " + ((IStyleAppearance)s).Title + " " + ((IStyleAppearance)s).Width);
             _form.Show();
             Application.DoEvents();
         }
@@ -56,7 +56,7 @@ namespace LANNOLOR.Chart.TOC.Tests
             Assert.IsAssignableFrom<Image>(view.GetRowCellValue(0, "Symbol"));
             var shown = new[] { "Title", "Symbol", "MapSuiteSymbology", "Width", "MarkerStyle", "Size", "PointStyle", "Color", "Target" }
                 .Where(f => view.Columns[f].Visible);
-            Assert.Equal(new[] { "Title", "Symbol", "MapSuiteSymbology", "Width", "MarkerStyle", "Size", "PointStyle" }, shown);
+            Assert.Equal(new[] { "Title", "Symbol", "MapSuiteSymbology", "Width", "MarkerStyle", "Size", "PointStyle", "Color" }, shown);
 
             view.FocusedRowHandle = 0;
             view.FocusedColumn = view.Columns["Width"];
@@ -65,7 +65,7 @@ namespace LANNOLOR.Chart.TOC.Tests
             view.CloseEditor();
             Application.DoEvents();
             Assert.Equal(5, _road.Width);
-            Assert.Equal(new[] { "Width Road" }, _events);
+            Assert.Equal(new[] { "Width Road 5" }, _events);
 
             // A point has no width: its cell opens no editor; a line row has no detail rows.
             view.FocusedRowHandle = 1;

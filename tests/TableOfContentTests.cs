@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -7,6 +8,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
+using DevExpress.XtraVerticalGrid;
 using LANNOLOR.Chart.TOC.GUI;
 using LANNOLOR.Chart.TOC.Interface;
 using Xunit;
@@ -174,6 +176,32 @@ namespace LANNOLOR.Chart.TOC.Tests
         }
 
         [Fact]
+        public void RemoveGroup_KeepsTheSameNamedGroupOfAnotherTarget()
+        {
+            _river.Target = "Map 2";
+            _river.TocGroupName = "Streets";
+            _toc.UpdateContent();
+            Find<RadioGroup>(_toc).SelectedIndex = 1;
+            this.Tree.FocusedNode = this.Tree.Nodes[0].Nodes[0];
+            this.Menu("tsmiRemoveItem");
+
+            Assert.Equal(new[] { "River" }, _toc.StyleAppeareanceList.Select(s => s.Name));
+        }
+
+        [Fact]
+        public void ContextMenu_AllowsRemovingASymbologyItemInDrawingOrder()
+        {
+            _river.MapSuiteSymbology = TestSymbology.ByValue("low", "high");
+            _toc.UpdateContent();
+            Find<RadioGroup>(_toc).SelectedIndex = 1;
+            _toc.SetCurrent(_river);
+            Cursor.Position = this.Tree.PointToScreen(this.At(this.Tree.FocusedNode, HitInfoType.Cell));
+            typeof(ToolStripDropDown).GetMethod("OnOpening", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(this.Tree.ContextMenuStrip, new object[] { new CancelEventArgs() });
+
+            Assert.True(this.Tree.ContextMenuStrip.Items.Find("tsmiRemoveItem", true)[0].Enabled);
+        }
+
+        [Fact]
         public void DragAndDrop_ReordersWithinGroup_AndPassesForeignData()
         {
             Find<RadioGroup>(_toc).SelectedIndex = 1;
@@ -183,6 +211,9 @@ namespace LANNOLOR.Chart.TOC.Tests
             Assert.Equal(1, _bridge.DrawingIndex);
             Assert.Equal(2, _road.DrawingIndex);
             Assert.Contains("Sequence", _events);
+
+            this.Drop(group.Nodes[0], new Point(100, this.Tree.Height - 5));
+            Assert.Equal(1, _bridge.DrawingIndex);
 
             this.Drop("a file", this.Tree.FindNode(n => n.Tag == _river));
             Assert.Contains("Dropped River", _events);
@@ -201,6 +232,37 @@ namespace LANNOLOR.Chart.TOC.Tests
             Assert.Equal("Water", _road.TocGroupName);
             Assert.Equal(_river.TargetIndex, _road.TargetIndex);
             Assert.Equal(new[] { "River", "Road" }, this.Tree.FindNode(n => Equals(n[0], "Water")).Nodes.Select(n => n.GetDisplayText(0)));
+        }
+
+        [Fact]
+        public void GroupNameEdit_MovesItemIntoAGroupOfItsOwnTarget()
+        {
+            _river.Target = "Map 2";
+            _toc.UpdateContent();
+            Find<RadioGroup>(_toc).SelectedIndex = 1;
+            _toc.SetCurrent(_road);
+            this.Edit("TocGroupName", "Water");
+
+            TreeListNode road = this.Tree.FindNode(n => n.Tag == _road);
+            Assert.Equal("Water", road.ParentNode[0]);
+            Assert.Same(this.Tree.FindNode(n => n.Tag == _bridge).RootNode, road.RootNode);
+        }
+
+        [Fact]
+        public void DropGroupOnATargetLeftEmpty_MovesItsItemsThere()
+        {
+            _toc.AllowMultipleTargets = true;
+            _river.Target = "Map 2";
+            _toc.UpdateContent();
+            Find<RadioGroup>(_toc).SelectedIndex = 1;
+            _toc.SetCurrent(_river);
+            this.Edit("Target", "Target");
+            TreeListNode emptyTarget = this.Tree.Nodes.Single(n => Equals(n[0], "Map 2"));
+            Assert.False(emptyTarget.HasChildren);
+
+            this.Drop(this.Tree.FindNode(n => Equals(n[0], "Streets")), emptyTarget);
+            Assert.Equal("Map 2", _road.Target);
+            Assert.Equal("Map 2", _bridge.Target);
         }
 
         [Fact]
@@ -224,6 +286,10 @@ namespace LANNOLOR.Chart.TOC.Tests
             Assert.Equal(1, _river.TargetIndex);
             Assert.Equal(2, _road.TargetIndex);
             Assert.Equal(new[] { "Map 2", "Target" }, this.Tree.Nodes.Select(n => n.GetDisplayText(0)));
+
+            _toc.SetCurrent(_road);
+            this.Menu("tsmiTarget", form => form.CurrentTarget = "Map 2", "OK");
+            Assert.Equal(_river.TargetIndex, _road.TargetIndex);
         }
 
         [Fact]
@@ -316,10 +382,26 @@ namespace LANNOLOR.Chart.TOC.Tests
 
         private void Drop(object data, TreeListNode onto)
         {
-            Point screen = this.Tree.PointToScreen(this.At(onto, HitInfoType.Cell));
+            this.Drop(data, this.At(onto, HitInfoType.Cell));
+        }
+
+        private void Drop(object data, Point at)
+        {
+            Point screen = this.Tree.PointToScreen(at);
             var dataObject = new DataObject();
             dataObject.SetData(data.GetType(), data);
             Invoke(this.Tree, "OnDragDrop", new DragEventArgs(dataObject, 0, screen.X, screen.Y, DragDropEffects.All, DragDropEffects.Move));
+        }
+
+        /// <summary>Types the text into the property panel's row and leaves the editor.</summary>
+        private void Edit(string row, string text)
+        {
+            var grid = Find<PropertyGridControl>(_toc);
+            grid.FocusedRow = grid.Rows[row];
+            grid.ShowEditor();
+            grid.ActiveEditor.Text = text;
+            Invoke(grid.ActiveEditor, "OnLeave", EventArgs.Empty);
+            Application.DoEvents();
         }
 
         private string Hint(TreeListNode node)

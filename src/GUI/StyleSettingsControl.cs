@@ -238,7 +238,7 @@ namespace LANNOLOR.Chart.TOC.GUI
 			// Hide polygon columns if there is no Polygon type
 			var isPolygonShapetype = StyleAppeareanceList.Any(o => (o.ShapeType == ShapeType.Polygon) && o.MapSuiteSymbology == null);
 			
-			gridViewStyles.Columns["Color"].Visible = isPolygonShapetype;
+			gridViewStyles.Columns["Color"].Visible = isPolygonShapetype || isPointShapetype;
 			gridViewStyles.Columns["LineColor"].Visible = isShapetype || isPolygonShapetype;
 			gridViewStyles.Columns["Width"].Visible = isShapetype || isPolygonShapetype;
 			gridViewStyles.Columns["ShowMarker"].Visible = isShapetype;
@@ -423,7 +423,7 @@ namespace LANNOLOR.Chart.TOC.GUI
 		private void InitControls()
 		{
 			gridViewStyles.CustomUnboundColumnData += GridViewStyles_CustomUnboundColumnData;
-			gridViewStyles.CellValueChanging += GridViewStyles_CellValueChanging;
+			gridViewStyles.CellValueChanged += GridViewStyles_CellValueChanged;
 
 			gridViewStyles.CustomRowCellEdit += GridViewStyles_CustomRowCellEdit;
 			gridViewStyles.CustomDrawCell += GridViewStyles_CustomDrawCell;
@@ -574,10 +574,10 @@ namespace LANNOLOR.Chart.TOC.GUI
 			}
 		}
 
-		private void GridViewStyles_CellValueChanging(object sender, CellValueChangedEventArgs e)
+		private void GridViewStyles_CellValueChanged(object sender, CellValueChangedEventArgs e)
 		{
-			// Columns with no case, such as Visible, report Trigger.Unknown. The event fires while
-			// the value is changing, before it is committed.
+			// Columns with no case, such as Visible, report Trigger.Unknown. The event fires after
+			// the new value is stored.
 			var trigger = Trigger.Unknown;
 			switch (e.Column.FieldName)
 			{
@@ -664,6 +664,7 @@ namespace LANNOLOR.Chart.TOC.GUI
 			};
 
 			form.ShowDialog();
+			form.Dispose();
 			// The content is rebuilt after the dialog closes, whatever its result, so samples and
 			// images reflect any change the dialog made.
 			UpdateContent();

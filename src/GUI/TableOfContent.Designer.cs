@@ -283,7 +283,7 @@ namespace LANNOLOR.Chart.TOC.GUI
             this.radioGroupRepresentation.Properties.Appearance.Options.UseBackColor = true;
             this.radioGroupRepresentation.Properties.Items.AddRange(new DevExpress.XtraEditors.Controls.RadioGroupItem[] {
             new DevExpress.XtraEditors.Controls.RadioGroupItem(true, "Show sources"),
-            new DevExpress.XtraEditors.Controls.RadioGroupItem(true, "Drawing order")});
+            new DevExpress.XtraEditors.Controls.RadioGroupItem(false, "Drawing order")});
             this.radioGroupRepresentation.Size = new System.Drawing.Size(413, 53);
             this.radioGroupRepresentation.TabIndex = 0;
             this.radioGroupRepresentation.SelectedIndexChanged += new System.EventHandler(this.RadioGroupRepresentation_SelectedIndexChanged);

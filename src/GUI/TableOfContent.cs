@@ -1080,7 +1080,7 @@ namespace LANNOLOR.Chart.TOC.GUI
                         if (oldTargetNode != null)
                         {
                             var newTocGroupNode = treeListStyles.FindNode(
-                                n => Equals(n[0], style.TocGroupName)) ??
+                                n => n.ParentNode == oldTargetNode.ParentNode && Equals(n[0], style.TocGroupName)) ??
                                                   treeListStyles.AppendNode(new object[] {style.TocGroupName, null, style.DrawingIndex},
                                                       oldTargetNode.ParentNode);
 
@@ -1108,7 +1108,7 @@ namespace LANNOLOR.Chart.TOC.GUI
                         // is left empty.
                         var oldTargetNode = node.ParentNode;
                         var newTargetNode = treeListStyles.FindNode(
-                                n => Equals(n[0], style.Target)) ??
+                                n => n.Level == 0 && Equals(n[0], style.Target)) ??
                                                   treeListStyles.AppendNode(new object[] { style.Target, null, null }, null);
                         var newTocGroupNode = treeListStyles.FindNode(
                                 n => n.Level == 1 && Equals(n[0], style.TocGroupName) && n.ParentNode[0] != null && string.Equals(n.ParentNode[0].ToString(), style.Target)) ??
@@ -1364,8 +1364,9 @@ namespace LANNOLOR.Chart.TOC.GUI
             else if (radioGroupRepresentation.SelectedIndex == 1) // group, removal by item group
             {
                 string groupName = Convert.ToString(treeListStyles.Selection[0][0]);
+                string targetName = Convert.ToString(treeListStyles.Selection[0].RootNode[0]);
                 List<IStyleAppearance> styleApps =
-                    _styleAppeareanceList.Where(s => s.TocGroupName == groupName).ToList();
+                    _styleAppeareanceList.Where(s => s.TocGroupName == groupName && s.Target == targetName).ToList();
                 string message = string.Format(Properties.Resources.RemoveItemsFromGroupConfirmation,
                     groupName);
 
@@ -1425,8 +1426,8 @@ namespace LANNOLOR.Chart.TOC.GUI
             if (selectedStyle != null)
             {
                 // Sample rows share their item's tag. They are excluded here so the favourite and
-                // remove entries apply only to the item row.
-                if (selectedStyle.MapSuiteSymbology == null || (selectedStyle.MapSuiteSymbology != null && selectedNode.Level < 2))
+                // remove entries apply only to the item row (level 1 by source, level 2 by target).
+                if (selectedStyle.MapSuiteSymbology == null || (selectedStyle.MapSuiteSymbology != null && selectedNode.Level < 2 + radioGroupRepresentation.SelectedIndex))
                 {
                     // An item that is not yet a favourite has a negative SourceIndex and can be
                     // moved to the top. Any index other than int.MinValue can be sent back to the
@@ -1783,6 +1784,7 @@ namespace LANNOLOR.Chart.TOC.GUI
                                              MapSuiteSymbology = this.StyleAppeareanceCurrent.MapSuiteSymbology
                                          };
             mapSuiteSymbolForm.ShowDialog();
+            mapSuiteSymbolForm.Dispose();
 
             this._OnAppearanceChanged(this.StyleAppeareanceCurrent, Trigger.MapSuiteSymbology);
             this.UpdateContent();
@@ -1830,6 +1832,13 @@ namespace LANNOLOR.Chart.TOC.GUI
                 return;
             }
 
+            // A node dropped on empty space below the nodes is not moved.
+            if (dropNode == null)
+            {
+                e.Effect = DragDropEffects.None;
+                return;
+            }
+
             // Dropping one target on another swaps their target indices, and with them their
             // drawing order.
             if (dragNode.Level == 0 && dropNode.Level == 0)
@@ -1858,9 +1867,9 @@ namespace LANNOLOR.Chart.TOC.GUI
                         var styleApps = _styleAppeareanceList.Where(s => s.Target == targetOld && s.TocGroupName == group).ToList();
 
                         string targetNew = dropNode.RootNode.GetDisplayText(0);
-                        // The destination target must already hold at least one item. Its first
-                        // item's index becomes the index of every moved item.
-                        int targetIndex = _styleAppeareanceList.Where(s => s.Target == targetNew).ElementAt(0).TargetIndex;
+                        // The destination target's first item gives its index to every moved item.
+                        // A target without items takes the index of the group's first item.
+                        int targetIndex = _styleAppeareanceList.Where(s => s.Target == targetNew).Concat(styleApps).Select(s => s.TargetIndex).FirstOrDefault();
                         foreach (IStyleAppearance styleApp in styleApps)
                         {
                             styleApp.Target = targetNew;
@@ -2442,7 +2451,7 @@ namespace LANNOLOR.Chart.TOC.GUI
 
                 case 1: // by target
                     TreeListNode nodeTarget =
-                        treeListStyles.FindNode(n => Equals(n[0], style.Target)) ??
+                        treeListStyles.FindNode(n => n.Level == 0 && Equals(n[0], style.Target)) ??
                         treeListStyles.AppendNode(new object[] {style.Target, null, null}, null);
 
                     TreeListNode nodeGroup =
@@ -2546,7 +2555,7 @@ namespace LANNOLOR.Chart.TOC.GUI
                 this.StyleAppeareanceCurrent.Target = form.CurrentTarget;
 
                 var possibleTargetIndexList =
-                    _styleAppeareanceList.Where(s => s.Target == this.StyleAppeareanceCurrent.Target).ToList();
+                    _styleAppeareanceList.Where(s => s != this.StyleAppeareanceCurrent && s.Target == this.StyleAppeareanceCurrent.Target).ToList();
                 if (possibleTargetIndexList.Any())
                 {
                     this.StyleAppeareanceCurrent.TargetIndex = possibleTargetIndexList[0].TargetIndex;
@@ -2554,6 +2563,8 @@ namespace LANNOLOR.Chart.TOC.GUI
 
                 this.RefreshCurrentTarget();
             }
+
+            form.Dispose();
         }
 
         private void OnMoveToTargetClick(object sender, EventArgs eventArgs)

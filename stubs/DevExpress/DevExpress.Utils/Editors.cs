@@ -73,10 +73,6 @@ namespace DevExpress.XtraEditors
     /// <summary>A list of radio buttons, one per item, painted in rows; one is selected.</summary>
     public class RadioGroup : Control
     {
-        private object _editValue;
-
-        private int _selectedIndex = -1;
-
         public RadioGroup()
         {
             this.Properties = new RepositoryItemRadioGroup();
@@ -88,20 +84,12 @@ namespace DevExpress.XtraEditors
         public RepositoryItemRadioGroup Properties { get; private set; }
 
         /// <summary>The selected item's value; setting it selects the first item with that value.</summary>
-        public object EditValue
-        {
-            get { return _editValue; }
-            set
-            {
-                _editValue = value;
-                _selectedIndex = -1;
-            }
-        }
+        public object EditValue { get; set; }
 
-        /// <summary>The selected item, or -1; until set, the first item whose value equals EditValue.</summary>
+        /// <summary>The first item whose value equals EditValue, or -1; setting it sets EditValue to that item's value.</summary>
         public int SelectedIndex
         {
-            get { return _selectedIndex >= 0 ? _selectedIndex : this.Properties.Items.FindIndex(i => Equals(i.Value, _editValue)); }
+            get { return this.Properties.Items.FindIndex(i => Equals(i.Value, this.EditValue)); }
             set
             {
                 if (value == this.SelectedIndex)
@@ -109,8 +97,7 @@ namespace DevExpress.XtraEditors
                     return;
                 }
 
-                _selectedIndex = value;
-                _editValue = value >= 0 ? this.Properties.Items[value].Value : null;
+                this.EditValue = value >= 0 ? this.Properties.Items[value].Value : null;
                 this.Invalidate();
                 if (this.SelectedIndexChanged != null)
                 {

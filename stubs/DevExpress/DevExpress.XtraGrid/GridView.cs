@@ -35,7 +35,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public object Value { get; set; }
     }
 
-    /// <summary>Arguments of CellValueChanging: the edited column.</summary>
+    /// <summary>Arguments of CellValueChanged: the edited column.</summary>
     public class CellValueChangedEventArgs : EventArgs
     {
         public GridColumn Column { get; internal set; }
@@ -153,8 +153,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public event EventHandler<CustomColumnDataEventArgs> CustomUnboundColumnData;
 
-        /// <summary>Raised when the user commits a new cell value, before it is written to the row.</summary>
-        public event EventHandler<CellValueChangedEventArgs> CellValueChanging;
+        /// <summary>Raised when the user commits a new cell value, after it is written to the row.</summary>
+        public event EventHandler<CellValueChangedEventArgs> CellValueChanged;
 
         public event EventHandler<CustomRowCellEditEventArgs> CustomRowCellEdit;
 
@@ -479,7 +479,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             return relationIndex < relations.Count ? relations[relationIndex].GetValue(_rows[rowHandle]) as IList : null;
         }
 
-        /// <summary>Writes the user's value: converts typed text, raises CellValueChanging, sets the row's property.</summary>
+        /// <summary>Writes the user's value: converts typed text, sets the row's property, raises CellValueChanged.</summary>
         private void Post(int rowHandle, GridColumn column, object value, Control editor)
         {
             if (editor != this.ActiveEditor)
@@ -503,9 +503,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 
             if (!Equals(value, this.GetRowCellValue(rowHandle, column)))
             {
-                this.CellValueChanging?.Invoke(this, new CellValueChangedEventArgs { Column = column });
                 property?.SetValue(row, value); // unbound columns are read-only here
                 _unbound.Clear();
+                this.CellValueChanged?.Invoke(this, new CellValueChangedEventArgs { Column = column });
             }
 
             this.Changed();
