@@ -96,11 +96,11 @@ namespace LANNOLOR.Chart.TOC
                         graphic.FillRectangle(solidBrush, 0, 0, image.Width, image.Height);
                         // The border is inset by half the pen width so a wide pen stays inside the
                         // image; with width 4 on 25 by 20, the rectangle is 2,2,21,16.
-                        var width1 = style.Width;
-                        var pen1 = new Pen(style.LineColor, width1) { DashStyle = style.DashStyle };
-                        graphic.DrawRectangle(pen1, width1 / 2, width1 / 2, image.Width - width1, image.Height - width1);
+                        var borderWidth = style.Width;
+                        var borderPen = new Pen(style.LineColor, borderWidth) { DashStyle = style.DashStyle };
+                        graphic.DrawRectangle(borderPen, borderWidth / 2, borderWidth / 2, image.Width - borderWidth, image.Height - borderWidth);
                         solidBrush.Dispose();
-                        pen1.Dispose();
+                        borderPen.Dispose();
                         return image;
                     case ShapeType.Raster:
                         var brush = new LinearGradientBrush(new Rectangle(0, 0, image.Width, image.Height), Color.LimeGreen, Color.RoyalBlue, LinearGradientMode.Vertical);
@@ -120,11 +120,11 @@ namespace LANNOLOR.Chart.TOC
         /// <summary>
         /// Draws one centred point symbol onto the whole visible area of the given graphics.
         /// </summary>
-        private static void DrawPoint(Graphics image, int size, Color lineColor, Color color, PointStyle pointStyle, PointFillStyle pointFillStyle)
+        private static void DrawPoint(Graphics graphic, int size, Color lineColor, Color color, PointStyle pointStyle, PointFillStyle pointFillStyle)
         {
-            var rect = image.VisibleClipBounds;
+            var rect = graphic.VisibleClipBounds;
             var width = (int)rect.Width;
-            var height = (int)image.VisibleClipBounds.Height;
+            var height = (int)rect.Height;
 
             SolidBrush mySolidBrush;
             Pen myPen;
@@ -170,20 +170,19 @@ namespace LANNOLOR.Chart.TOC
                 case PointStyle.Circle:
                     // Integer division may put the shape one pixel left or up of centre when the
                     // leftover space is odd.
-                    image.FillEllipse(mySolidBrush, (width - size) / 2, (height - size) / 2, size, size);
-                    image.DrawEllipse(myPen, (width - size) / 2, (height - size) / 2, size, size);
+                    graphic.FillEllipse(mySolidBrush, (width - size) / 2, (height - size) / 2, size, size);
+                    graphic.DrawEllipse(myPen, (width - size) / 2, (height - size) / 2, size, size);
                     break;
                 case PointStyle.Square:
-                    image.FillRectangle(mySolidBrush, (width - size) / 2, (height - size) / 2, size, size);
-                    image.DrawRectangle(myPen, (width - size) / 2, (height - size) / 2, size, size);
+                    graphic.FillRectangle(mySolidBrush, (width - size) / 2, (height - size) / 2, size, size);
+                    graphic.DrawRectangle(myPen, (width - size) / 2, (height - size) / 2, size, size);
                     break;
                 case PointStyle.Diamond:
-                    var angle4 = 0d;
                     // Radius is half the size, so the diamond's vertices touch the same bounding
                     // box as a circle of that size.
-                    var points4 = CalculateVertices(4, size / 2d, angle4, new Point(width / 2, height / 2));
-                    image.FillPolygon(mySolidBrush, points4);
-                    image.DrawPolygon(myPen, points4);
+                    var points4 = CalculateVertices(4, size / 2d, 0, new Point(width / 2, height / 2));
+                    graphic.FillPolygon(mySolidBrush, points4);
+                    graphic.DrawPolygon(myPen, points4);
                     break;
                 case PointStyle.Triangle:
                 case PointStyle.DownTriangle:
@@ -195,13 +194,13 @@ namespace LANNOLOR.Chart.TOC
                         angle3 = -90;
                     }
                     var points3 = CalculateVertices(3, size / 2d, angle3, new Point(width / 2, height / 2));
-                    image.FillPolygon(mySolidBrush, points3);
-                    image.DrawPolygon(myPen, points3);
+                    graphic.FillPolygon(mySolidBrush, points3);
+                    graphic.DrawPolygon(myPen, points3);
                     break;
                 case PointStyle.Hexagon:
                     var points6 = CalculateVertices(6, size / 2d, 0, new Point(width / 2, height / 2));
-                    image.FillPolygon(mySolidBrush, points6);
-                    image.DrawPolygon(myPen, points6);
+                    graphic.FillPolygon(mySolidBrush, points6);
+                    graphic.DrawPolygon(myPen, points6);
                     break;
             }
 
@@ -210,12 +209,12 @@ namespace LANNOLOR.Chart.TOC
         }
 
         /// <summary>
-        /// The angle is in degrees despite the parameter name; it is converted to radians below.
+        /// Rotates the points about the center by the given angle in degrees.
         /// </summary>
-        private static void Rotate(this IList<Point> points, Point center, double radians)
+        private static void Rotate(this IList<Point> points, Point center, double degrees)
         {
             //convert angle to radians
-            var rad = 0.017453292519943295 * radians;
+            var rad = 0.017453292519943295 * degrees;
 
             // Apply rotation matrix on the center point
             for (var i = 0; i < points.Count; i++)
@@ -237,14 +236,11 @@ namespace LANNOLOR.Chart.TOC
                 throw new ArgumentException("Polygon must have 3 sides or more.");
 
             var points = new List<Point>();
-            var angle = (double)360 / sides;
-            var x = startingAngle;
-            // The loop counter only bounds the count; floating-point steps such as 360/6 could in
-            // rare cases add an extra vertex.
+            var angle = 360d / sides;
+            // Floating-point steps such as 360/6 could in rare cases add an extra vertex.
             for (double i = startingAngle; i < startingAngle + 360d; i += angle)
             {
-                points.Add(DegreesToXy(x, radius, center));
-                x += angle;
+                points.Add(DegreesToXy(i, radius, center));
             }
             return points.ToArray();
         }
