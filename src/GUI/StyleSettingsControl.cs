@@ -129,8 +129,7 @@ namespace LANNOLOR.Chart.TOC.GUI
 					return null;
 				}
 
-				var eee = _styleAppeareanceList.ElementAt(index);
-				return eee;
+				return _styleAppeareanceList.ElementAt(index);
 			}
 		}
 
@@ -232,20 +231,20 @@ namespace LANNOLOR.Chart.TOC.GUI
 		private void HideColumns()
 		{
 			// Hide line columns if there is no Line type
-			var isShapetype = StyleAppeareanceList.Any(o => o.ShapeType == ShapeType.Line && o.MapSuiteSymbology == null);
+			var isLineShapetype = StyleAppeareanceList.Any(o => o.ShapeType == ShapeType.Line && o.MapSuiteSymbology == null);
 			// Hide Point columns if there is no Point type
 			var isPointShapetype = StyleAppeareanceList.Any(o => (o.ShapeType == ShapeType.Point) && o.MapSuiteSymbology == null);
 			// Hide polygon columns if there is no Polygon type
 			var isPolygonShapetype = StyleAppeareanceList.Any(o => (o.ShapeType == ShapeType.Polygon) && o.MapSuiteSymbology == null);
 			
 			gridViewStyles.Columns["Color"].Visible = isPolygonShapetype || isPointShapetype;
-			gridViewStyles.Columns["LineColor"].Visible = isShapetype || isPolygonShapetype;
-			gridViewStyles.Columns["Width"].Visible = isShapetype || isPolygonShapetype;
-			gridViewStyles.Columns["ShowMarker"].Visible = isShapetype;
-			gridViewStyles.Columns["MarkerStyle"].Visible = isShapetype;
-			gridViewStyles.Columns["MarkerSize"].Visible = isShapetype;
-			gridViewStyles.Columns["MarkerColor"].Visible = isShapetype;
-			gridViewStyles.Columns["MarkerFillStyle"].Visible = isShapetype;
+			gridViewStyles.Columns["LineColor"].Visible = isLineShapetype || isPolygonShapetype;
+			gridViewStyles.Columns["Width"].Visible = isLineShapetype || isPolygonShapetype;
+			gridViewStyles.Columns["ShowMarker"].Visible = isLineShapetype;
+			gridViewStyles.Columns["MarkerStyle"].Visible = isLineShapetype;
+			gridViewStyles.Columns["MarkerSize"].Visible = isLineShapetype;
+			gridViewStyles.Columns["MarkerColor"].Visible = isLineShapetype;
+			gridViewStyles.Columns["MarkerFillStyle"].Visible = isLineShapetype;
 			gridViewStyles.Columns["PointStyle"].Visible = isPointShapetype;
 			gridViewStyles.Columns["Size"].Visible = isPointShapetype;
 		}
@@ -556,7 +555,7 @@ namespace LANNOLOR.Chart.TOC.GUI
 						// or null sample list falls back to a default sample. Other symbology
 						// types show an empty 25x20 image because their samples are in the detail
 						// rows.
-						e.Value = TocPresenter.CreateSampleImage(null, 25, 20);
+						e.Value = TocPresenter.CreateSampleImage(null, TocPresenter.DefaultImageSize.Width, TocPresenter.DefaultImageSize.Height);
 					}
 					else
 					{
@@ -565,12 +564,12 @@ namespace LANNOLOR.Chart.TOC.GUI
 				}
 				else
 				{
-					e.Value = TocPresenter.EmptyImage(25, 20);
+					e.Value = TocPresenter.EmptyImage(TocPresenter.DefaultImageSize.Width, TocPresenter.DefaultImageSize.Height);
 				}
 			}
 			else
 			{
-				e.Value = TocPresenter.CreateSampleImage(appearance, 25, 20);
+				e.Value = TocPresenter.CreateSampleImage(appearance, TocPresenter.DefaultImageSize.Width, TocPresenter.DefaultImageSize.Height);
 			}
 		}
 
