@@ -238,7 +238,7 @@ namespace LANNOLOR.Chart.TOC.GUI
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph)});
             this.repositoryItemButtonEditStyle1.Name = "repositoryItemButtonEditStyle1";
             this.repositoryItemButtonEditStyle1.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
-            this.repositoryItemButtonEditStyle1.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.RepositoryItemButtonEdit1_ButtonClick);
+            this.repositoryItemButtonEditStyle1.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(this.RepositoryItemButtonEditStyle1_ButtonClick);
             // 
             // splitContainerControl1
             // 

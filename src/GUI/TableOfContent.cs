@@ -525,7 +525,7 @@ namespace LANNOLOR.Chart.TOC.GUI
 
         #endregion
 
-        #region All Contrl Events
+        #region All Control Events
         /// <summary>
         /// Row visitor that swaps in a given editor, but only for the editor row named
         /// MapSuiteSymbology. All other rows keep their editors.
@@ -580,21 +580,19 @@ namespace LANNOLOR.Chart.TOC.GUI
             }
             else
             {
-
-                TreeListNode node = e.Node;
                 var styleApps = new List<IStyleAppearance>();
-                foreach (TreeListNode sNode in e.Node.Nodes)
+                foreach (TreeListNode childNode in e.Node.Nodes)
                 {
-                    s = sNode.Tag as IStyleAppearance;
+                    s = childNode.Tag as IStyleAppearance;
                     if (s != null)
                     {
                         s.Visible = isChecked;
                         styleApps.Add(s);
                     }
 
-                    foreach (TreeListNode sssNode in sNode.Nodes)
+                    foreach (TreeListNode itemNode in childNode.Nodes)
                     {
-                        s = sssNode.Tag as IStyleAppearance;
+                        s = itemNode.Tag as IStyleAppearance;
                         if (s != null)
                         {
                             s.Visible = isChecked;
@@ -606,7 +604,7 @@ namespace LANNOLOR.Chart.TOC.GUI
                 this._OnAppearanceChanged(styleApps, Trigger.Visible);
                 // Focus is put back on the toggled group so the property grid keeps showing the
                 // group's meta object.
-                treeListStyles.FocusedNode = node;
+                treeListStyles.FocusedNode = e.Node;
 
                 propertyGridControl1.UpdateData();
             }
@@ -626,7 +624,7 @@ namespace LANNOLOR.Chart.TOC.GUI
         {
             // CellValueChanging fires before the new value is stored. It is used to give every
             // item a target index while the old target assignment still holds.
-            propertyGridControl1.CellValueChanging += this.propertyGridControl1_CellValueChanging;
+            propertyGridControl1.CellValueChanging += this.PropertyGridControl1_CellValueChanging;
 
             propertyGridControl1.CellValueChanged += this.PropertyGridControl1_CellValueChanged;
             propertyGridControl1.CustomDrawRowValueCell += this.PropertyGridControl1_CustomDrawRowValueCell;
@@ -668,7 +666,7 @@ namespace LANNOLOR.Chart.TOC.GUI
             pe.PictureAlignment = ContentAlignment.MiddleLeft;
             // A space, not an empty string, is used as null text. Per the inline note this stops
             // images overlapping in the picture editor.
-            pe.NullText = char.ConvertFromUtf32(32); // space prevents image has been overlap bug in DevExpress
+            pe.NullText = " "; // space prevents image has been overlap bug in DevExpress
 
             TreeListColumn col = treeListStyles.Columns.Add();
             col.Visible = true;
@@ -940,9 +938,8 @@ namespace LANNOLOR.Chart.TOC.GUI
             var targetIndex = 1;
             foreach (var target in Targets)
             {
-                var target1 = target;
                 foreach (var s in
-                         StyleAppeareanceList.Where(s => s.Target == target1))
+                         StyleAppeareanceList.Where(s => s.Target == target))
                 {
                     s.TargetIndex = targetIndex;
                 }
@@ -1046,7 +1043,7 @@ namespace LANNOLOR.Chart.TOC.GUI
             Image image = null;
             if (style.MapSuiteSymbology == null)
             {
-                image = TocPresenter.CreateSampleImage(style, 25, 20);
+                image = TocPresenter.CreateSampleImage(style, TocPresenter.DefaultImageSize.Width, TocPresenter.DefaultImageSize.Height);
             }
             else
             {
@@ -1076,24 +1073,24 @@ namespace LANNOLOR.Chart.TOC.GUI
                         // Moves the item into the group of the new name inside its current target.
                         // A group node is created if none matches. A target left with no groups is
                         // removed.
-                        var oldTargetNode = node.ParentNode;
-                        if (oldTargetNode != null)
+                        var oldGroupNode = node.ParentNode;
+                        if (oldGroupNode != null)
                         {
                             var newTocGroupNode = treeListStyles.FindNode(
-                                n => n.ParentNode == oldTargetNode.ParentNode && Equals(n[0], style.TocGroupName)) ??
+                                n => n.ParentNode == oldGroupNode.ParentNode && Equals(n[0], style.TocGroupName)) ??
                                                   treeListStyles.AppendNode(new object[] {style.TocGroupName, null, style.DrawingIndex},
-                                                      oldTargetNode.ParentNode);
+                                                      oldGroupNode.ParentNode);
 
                             treeListStyles.MoveNode(node, newTocGroupNode);
                             UpdateParentNodeCheckState(node);
                             UpdateParentNodeCheckState(node.ParentNode);
-                            if (!oldTargetNode.HasChildren)
+                            if (!oldGroupNode.HasChildren)
                             {
-                                oldTargetNode.ParentNode.Nodes.Remove(oldTargetNode);
+                                oldGroupNode.ParentNode.Nodes.Remove(oldGroupNode);
                             }
                             else
                             {
-                                UpdateParentNodeCheckState(oldTargetNode.FirstNode);
+                                UpdateParentNodeCheckState(oldGroupNode.FirstNode);
                             }
 
                             this.RecalculateLeftOffset();
@@ -1106,7 +1103,7 @@ namespace LANNOLOR.Chart.TOC.GUI
                         // Moves the item into the matching group under the new target. The target
                         // and group nodes are created when missing. The old group is dropped if it
                         // is left empty.
-                        var oldTargetNode = node.ParentNode;
+                        var oldGroupNode = node.ParentNode;
                         var newTargetNode = treeListStyles.FindNode(
                                 n => n.Level == 0 && Equals(n[0], style.Target)) ??
                                                   treeListStyles.AppendNode(new object[] { style.Target, null, null }, null);
@@ -1118,15 +1115,15 @@ namespace LANNOLOR.Chart.TOC.GUI
                         treeListStyles.MoveNode(node, newTocGroupNode);
                         UpdateParentNodeCheckState(node);
                         UpdateParentNodeCheckState(node.ParentNode);
-                        if (oldTargetNode != null)
+                        if (oldGroupNode != null)
                         {
-                            if (!oldTargetNode.HasChildren)
+                            if (!oldGroupNode.HasChildren)
                             {
-                                oldTargetNode.ParentNode.Nodes.Remove(oldTargetNode);
+                                oldGroupNode.ParentNode.Nodes.Remove(oldGroupNode);
                             }
                             else
                             {
-                                UpdateParentNodeCheckState(oldTargetNode.FirstNode);
+                                UpdateParentNodeCheckState(oldGroupNode.FirstNode);
                             }
                         }
 
@@ -1165,7 +1162,7 @@ namespace LANNOLOR.Chart.TOC.GUI
             }
         }
 
-        private void propertyGridControl1_CellValueChanging(object sender, DevExpress.XtraVerticalGrid.Events.CellValueChangedEventArgs e)
+        private void PropertyGridControl1_CellValueChanging(object sender, DevExpress.XtraVerticalGrid.Events.CellValueChangedEventArgs e)
         {
             switch (e.Row.Properties.FieldName)
             {
@@ -1432,9 +1429,9 @@ namespace LANNOLOR.Chart.TOC.GUI
                     // An item that is not yet a favourite has a negative SourceIndex and can be
                     // moved to the top. Any index other than int.MinValue can be sent back to the
                     // bottom.
-                    show = ((IStyleAppearance)selectedNode.Tag).SourceIndex < 0;
-                    hide = ((IStyleAppearance)selectedNode.Tag).SourceIndex > int.MinValue;
-                    removable = ((IStyleAppearance)selectedNode.Tag).AllowRemoveFromToc;
+                    show = selectedStyle.SourceIndex < 0;
+                    hide = selectedStyle.SourceIndex > int.MinValue;
+                    removable = selectedStyle.AllowRemoveFromToc;
                 }
             }
             else
@@ -1568,9 +1565,9 @@ namespace LANNOLOR.Chart.TOC.GUI
                     if (radioGroupRepresentation.SelectedIndex == 0 && node.Level == 0)
                     {
                         // source
-                        var stylesInGroup = ((IStyleAppearance)node.Nodes[0].Tag).TocSource;
+                        var source = ((IStyleAppearance)node.Nodes[0].Tag).TocSource;
 
-                        e.Info = new ToolTipControlInfo(toolTipTreeListInfo, $"{stylesInGroup}");
+                        e.Info = new ToolTipControlInfo(toolTipTreeListInfo, $"{source}");
                     }
                     else if ((radioGroupRepresentation.SelectedIndex == 0 && node.Level == 1)
                         || (radioGroupRepresentation.SelectedIndex == 1 && node.Level == 2)) // by item group, style
@@ -1578,9 +1575,7 @@ namespace LANNOLOR.Chart.TOC.GUI
                         var style = node.Tag as IStyleAppearance;
                         if (style != null)
                         {
-                            var s = style.TocSource;
-
-                            e.Info = new ToolTipControlInfo(toolTipTreeListInfo, $"{s}\n{style.Name}");
+                            e.Info = new ToolTipControlInfo(toolTipTreeListInfo, $"{style.TocSource}\n{style.Name}");
                         }
                     }
                     
@@ -1774,7 +1769,7 @@ namespace LANNOLOR.Chart.TOC.GUI
             }
         }
 
-        private void RepositoryItemButtonEdit1_ButtonClick(object sender, ButtonPressedEventArgs e)
+        private void RepositoryItemButtonEditStyle1_ButtonClick(object sender, ButtonPressedEventArgs e)
         {
             // The dialog is shown modally with the current item's symbology. The change event and
             // a full rebuild follow whether or not the dialog was confirmed.
@@ -2468,7 +2463,7 @@ namespace LANNOLOR.Chart.TOC.GUI
             Image image = null;
             if (style.MapSuiteSymbology == null)
             {
-                image = TocPresenter.CreateSampleImage(style, 25, 20);
+                image = TocPresenter.CreateSampleImage(style, TocPresenter.DefaultImageSize.Width, TocPresenter.DefaultImageSize.Height);
             }
             else
             {
@@ -2512,29 +2507,29 @@ namespace LANNOLOR.Chart.TOC.GUI
                     break;
 
                 case 1: // by target
-                    var node2 = treeListStyles.AppendNode(new object[] {style.Title, image, style.DrawingIndex},
+                    var itemNode = treeListStyles.AppendNode(new object[] {style.Title, image, style.DrawingIndex},
                         node);
                     imageCollection1.AddImage(image);
-                    node2.StateImageIndex = imageCollection1.Images.Count - 1;
+                    itemNode.StateImageIndex = imageCollection1.Images.Count - 1;
 
-                    node2.Checked = style.Visible;
-                    UpdateParentNodeCheckState(node2);
-                    UpdateParentNodeCheckState(node2.ParentNode);
-                    node2.Tag = style;
+                    itemNode.Checked = style.Visible;
+                    UpdateParentNodeCheckState(itemNode);
+                    UpdateParentNodeCheckState(itemNode.ParentNode);
+                    itemNode.Tag = style;
                     if (style.MapSuiteSymbology != null && styles.Count > 1)
                     {
-                        node2.ImageIndex = -1;
-                        node2.StateImageIndex = -1;
+                        itemNode.ImageIndex = -1;
+                        itemNode.StateImageIndex = -1;
                         foreach (MapSuiteSymbologyDetail s in styles)
                         {
-                            var sMulti = treeListStyles.AppendNode(new object[] {s.Description, s.Image}, node2);
+                            var sMulti = treeListStyles.AppendNode(new object[] {s.Description, s.Image}, itemNode);
                             sMulti.Tag = style;
                             imageCollection1.AddImage(s.Image);
                             sMulti.StateImageIndex = imageCollection1.Images.Count - 1;
                         }
                     }
 
-                    treeListStyles.FocusedNode = node2;
+                    treeListStyles.FocusedNode = itemNode;
                     break;
             }
         }
@@ -2684,6 +2679,6 @@ namespace LANNOLOR.Chart.TOC.GUI
 
             this.UpdateContent();
         }
-        #endregion All Contrl Events        
+        #endregion All Control Events        
     }
 }
